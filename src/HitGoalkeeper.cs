@@ -66,7 +66,7 @@ public class HitGoalkeeper : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other){
-		if (!isCollider) {
+		if (!isCollider || other.tag == "Ground") {
 						isCollider = true;
 						switch (other.tag) {
 			case "Left_Hand":
