@@ -85,15 +85,20 @@ public class Scene {
 		if (shooter.GetBool("shoot")) shooter.gameObject.SendMessage("ShootBall");
 	}
 
+	static float Number (string word) {
+		return float.Parse(word, CultureInfo.InvariantCulture);
+	}
+
 	// A command: a button's handler, "mouse X Y", "wait S" or "hit TAG"; then the screen.
 	public string Do (string command) {
 		string[] words = command.Split(' ');
 		switch (words[0]) {
 		case "wait":
-			for (float t = 0; t < float.Parse(words[1], CultureInfo.InvariantCulture); t += frameTime) Frame();
+			float seconds = Number(words[1]);
+			for (float t = 0; t < seconds; t += frameTime) Frame();
 			return Screen();
 		case "mouse":
-			Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+			Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
 			break;
 		case "hit":
 			var ball = GameObject.FindGameObjectWithTag("Ball");
