@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour {
 	private Vector3 brokenPos=new Vector3(-23.81f,2.36f,22.56f);
 
 	private float timer;
+	private float lvUpTimer;
 	private bool flag;
 
 	private int level=1;
@@ -85,12 +86,13 @@ public class GameManager : MonoBehaviour {
 			kicknum++;
 			if(kicknum>=10){
 				ToNextLevel();
+				CreateNewBall();
 			}
 			else{
 				BreakTheWall();
-				isBreak=false;
-				isReback=true;
 			}
+			isBreak=false;
+			isReback=true;
 		}
 		else if(isHand){
 			timer+=Time.deltaTime;
@@ -140,10 +142,10 @@ public class GameManager : MonoBehaviour {
 		}
 
 		if (isLvUp) {
-			timer+=Time.deltaTime;
-			if(timer>=1){
+			lvUpTimer+=Time.deltaTime;
+			if(lvUpTimer>=1){
 				lvUp.gameObject.SetActive(false);
-				timer=0;
+				lvUpTimer=0;
 				isLvUp=false;
 			}
 		}
@@ -306,6 +308,8 @@ public class GameManager : MonoBehaviour {
 	}
 	public void PauseToMenu(){
 		isPlay=false;
+		Destroy(theball);
+		CreateNewBall();
 		Time.timeScale=1f;
 		START.gameObject.SetActive(true);
 		PAUSE.gameObject.SetActive(false);

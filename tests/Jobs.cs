@@ -108,6 +108,10 @@ public class Jobs {
 		Assert.Equal(1.1f, scene.gm.speed, 5);
 		Assert.Equal(3, scene.gm.max);
 		Assert.StartsWith("PLAYING | lv 2", Play("wait 2"));
+		Assert.Matches("lv 3 .* lives 5", Play(Times(9, "hit Catch"), "hit Wall", "wait 0.1"));
+		Assert.Equal(0, scene.gm.kicknum);
+		Assert.NotNull(Ball());
+		Assert.Contains("moving False", Play("wait 1"));
 	}
 
 	[Fact]
