@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class HitGoalkeeper : MonoBehaviour {
 
@@ -14,8 +13,6 @@ public class HitGoalkeeper : MonoBehaviour {
 	private shoot _shooter;
 
 	private bool isRight;
-
-	static Dictionary<string, int> am;
 
 	void Awake(){
 		_ani = GetComponent<Animator> ();
