@@ -26,7 +26,7 @@ public class HandMoving : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		m_transform.position=new Vector3(
-			(mouseStartPos.x-Input.mousePosition.x)*7.27f/(_camera).pixelWidth+1.35f*_camera.pixelWidth/800,
+			(mouseStartPos.x-Input.mousePosition.x)*7.27f/_camera.pixelWidth+1.35f*_camera.pixelWidth/800,
 			(Input.mousePosition.y-mouseStartPos.y)*3.9f/_camera.pixelHeight+1.6f,
 			20.99f
 		);
